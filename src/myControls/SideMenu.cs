@@ -475,7 +475,7 @@ private TcpListener Proxy_listener;
 					HttpListenerResponse response = context.Response;
 
 					// ファイルパスを設定
-					string filePath = _root + request.RawUrl.Replace("/", @"\");
+					string filePath = _root + request.RawUrl.Replace("/", Path.DirectorySeparatorChar.ToString());
 					// A request for the root path is served index.html.
 					if (request.RawUrl == "/")
 					{
@@ -629,7 +629,7 @@ private TcpListener Proxy_listener;
 					// read.
 					if (bindList.Count > 0)
 					{
-						EventCreate(bindList[bindList.Count - 1].Oid, bindList[bindList.Count - 1].Value.ToString(), false);
+						EventCreate(bindList[bindList.Count - 1].Oid, Encoding.Default.GetString(bindList[bindList.Count - 1].Value), false);
 					}
 				}
 			}
