@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using ConvertServer.myControls;
 using Xunit;
 
 namespace ConvertServer.Tests
