@@ -20,12 +20,13 @@ namespace ConvertServer
         private void sideMenu1_LogWrite(object sender, EventArgs e)
         {
             // LogWrite can be raised off the UI thread. Target and Message are read here on the
-            // raising thread, and Invoke then adds the row on the UI thread.
+            // raising thread, and BeginInvoke then adds the row on the UI thread without waiting
+            // for it.
             string[] addItem = new string[3];
             addItem[0] = DateTime.Now.ToString();
             addItem[1] = sideMenu1.Target; ;
             addItem[2] = sideMenu1.Message;
-            lvLogList.Invoke(new MethodInvoker(delegate
+            lvLogList.BeginInvoke(new MethodInvoker(delegate
             {
                 // Array order matches the columns: time, IP, message.
                 lvLogList.Items.Add(new ListViewItem(addItem));

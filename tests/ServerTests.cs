@@ -47,6 +47,16 @@ namespace ConvertServer.Tests
             Assert.Equal("", Get(port, "/missing.html"));
             Assert.Equal(4, app.Rows().Count(r => r.StartsWith("127.0.0.1 【GET】")));
 
+            // A client that goes away while a large file is sent: the server goes on.
+            File.WriteAllBytes(Path.Combine(dir, "www", "big.bin"), new byte[32 << 20]);
+            using (TcpClient client = new TcpClient("127.0.0.1", port))
+            {
+                byte[] request = Encoding.ASCII.GetBytes("GET /big.bin HTTP/1.0\r\n\r\n");
+                client.GetStream().Write(request, 0, request.Length);
+                client.GetStream().Read(new byte[100], 0, 100);
+            }
+            Assert.Equal("top", Get(port, "/"));
+
             app.DoubleClick(1);
             app.WaitLog("HTTPサービスを終了");
             Assert.Equal("Start Server", app.MenuText());
@@ -200,12 +210,14 @@ namespace ConvertServer.Tests
             using (UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             using (UdpClient silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                Task.Run(() =>
+                // silent answers only after 3 s, when the client has given up.
+                Action<UdpClient, int> answer = (udp, delay) => Task.Run(() =>
                 {
                     for (int i = 0; i < 2; i++)
                     {
                         IPEndPoint client = new IPEndPoint(IPAddress.Any, 0);
-                        byte[] request = server.Receive(ref client);
+                        byte[] request = udp.Receive(ref client);
+                        System.Threading.Thread.Sleep(delay);
                         byte[] reply = new byte[48];
                         reply[0] = 0x24;
                         Array.Copy(request, 40, reply, 24, 8);
@@ -214,9 +226,11 @@ namespace ConvertServer.Tests
                         {
                             reply[32 + b] = reply[40 + b] = (byte)(now >> (24 - 8 * b));
                         }
-                        server.Send(reply, reply.Length, client);
+                        udp.Send(reply, reply.Length, client);
                     }
                 });
+                answer(server, 0);
+                answer(silent, 3000);
                 int port = ((IPEndPoint)server.Client.LocalEndPoint).Port;
                 App.Configure(s => { s.ntp_client_server_address = "127.0.0.1"; s.ntp_client_server_port = port; s.ntp_client_protcol_ntp = true; s.ntp_client_continu = false; });
                 app.Mode("tsmNTPClient");
@@ -232,6 +246,9 @@ namespace ConvertServer.Tests
                 App.Configure(s => { s.ntp_client_server_port = ((IPEndPoint)silent.Client.LocalEndPoint).Port; s.ntp_client_protcol_ntp = true; });
                 app.DoubleClick(1);
                 app.WaitLog("【失敗】127.0.0.1");
+                App.Configure(s => s.ntp_client_protcol_ntp = false);
+                app.DoubleClick(1);
+                app.WaitLog("【失敗】127.0.0.1との同期に失敗しました。(SNTP)");
             }
         }
     }

@@ -87,5 +87,17 @@ namespace ConvertServer.Properties
             get { return (bool)this["ntp_client_continu"]; }
             set { this["ntp_client_continu"] = value; }
         }
+
+        /// <summary>
+        /// Mono は代入されていない値を空で書き出すので、保存の前にすべての値を代入し直す。
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
     }
 }

@@ -28,6 +28,14 @@ namespace ConvertServer.myControls
         }
 
         /// <summary>
+        /// 中継しているクライアントのアドレスとポート
+        /// </summary>
+        public string RemoteAddress
+        {
+            get { return _clientSocket.RemoteEndPoint.ToString(); }
+        }
+
+        /// <summary>
         /// 別スレッドで中継を始め、すぐに戻ります。
         /// </summary>
         public void StartHandling()

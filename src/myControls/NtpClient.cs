@@ -34,11 +34,12 @@ namespace ConvertServer.myControls
         /// </summary>
         public NtpPacket GetNtpData()
         {
-            Socket socket = Connect();
+            using (Socket socket = Connect())
+            {
+                SendPacket(socket);
 
-            SendPacket(socket);
-
-            return ReceivePacket(socket);
+                return ReceivePacket(socket);
+            }
         }
 
         private NtpPacket ReceivePacket(Socket socket)

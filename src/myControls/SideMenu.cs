@@ -56,6 +56,7 @@ private TcpListener Proxy_listener;
 		ManagementEventWatcher watcher = null;
 		private string _Target="";
 		private string _Message="";
+		private readonly object logLock = new object();
 
 		Task task_Web = null;
 		Task task_Proxy = null;
@@ -339,7 +340,7 @@ private TcpListener Proxy_listener;
 						SNMPServicesStart();
 						StartSNMP = true;
 						RunSNMP();
-						start_flag = true;
+						start_flag = StartSNMP;
 					}
 					else
 					{
@@ -483,16 +484,25 @@ private TcpListener Proxy_listener;
 					}
 					EventCreate(request.RemoteEndPoint.Address.ToString(), string.Format("【{1}】{0}", request.Url.ToString(),request.HttpMethod), false);
 
-					// ページがあるかチェック
-					if (IsUnderRoot(rootFull, filePath) && File.Exists(filePath))
+					try
 					{
-						// 指定のパスからファイルを取得
-						byte[] fileData = File.ReadAllBytes(filePath);
-						response.OutputStream.Write(fileData, 0, fileData.Length);
-					}
+						// ページがあるかチェック
+						if (IsUnderRoot(rootFull, filePath) && File.Exists(filePath))
+						{
+							// 指定のパスからファイルを取得
+							byte[] fileData = File.ReadAllBytes(filePath);
+							response.OutputStream.Write(fileData, 0, fileData.Length);
+						}
 
-					// レスポンスを返す
-					response.Close();
+						// レスポンスを返す
+						response.Close();
+					}
+					catch (SystemException)
+					{
+						// A response that fails, as when the client goes away while the file is
+						// sent, is dropped alone, and the server goes on to the next request.
+						response.Abort();
+					}
 				}
 			}
 			catch (SystemException se)
@@ -536,8 +546,8 @@ private TcpListener Proxy_listener;
 				{
 					Socket socket = Proxy_listener.AcceptSocket();
 					ClientConnection connection = new ClientConnection(socket);
-					// TargetAddress holds only the most recently accepted client, and client_onGet
-					// logs under that address.
+					// TargetAddress holds only the most recently accepted client, so client_onGet
+					// logs under the address of the connection that raised it.
 					TargetAddress = socket.RemoteEndPoint.ToString();
 					connection.onGet += new ClientConnection.ProxyGetEventHandler(client_onGet);
 					connection.StartHandling();
@@ -554,7 +564,7 @@ private TcpListener Proxy_listener;
 
 		private void client_onGet(object sender, string e)
 		{
-			EventCreate(TargetAddress, e, false);
+			EventCreate(((ClientConnection)sender).RemoteAddress, e, false);
 		}
 
 		/*
@@ -579,6 +589,8 @@ private TcpListener Proxy_listener;
 			catch (SystemException se)
 			{
 				System.Console.WriteLine(se.Message);
+				// The trap events can't be received, so SNMP is not marked as started.
+				StartSNMP = false;
 			}
 		}
 
@@ -679,10 +691,9 @@ private TcpListener Proxy_listener;
 					//実行中だったら停止する
 					sc_Snmp.Stop();
 					break;
-				// A paused service is continued rather than stopped, and it is left running.
 				case System.ServiceProcess.ServiceControllerStatus.Paused:
-					//一時停止中だったら再開する
-					sc_Snmp.Continue();
+					//一時停止中だったら停止する
+					sc_Snmp.Stop();
 					break;
 			}
 			switch (sc_SnmpTrap.Status)
@@ -692,8 +703,8 @@ private TcpListener Proxy_listener;
 					sc_SnmpTrap.Stop();
 					break;
 				case System.ServiceProcess.ServiceControllerStatus.Paused:
-					//一時停止中だったら再開する
-					sc_SnmpTrap.Continue();
+					//一時停止中だったら停止する
+					sc_SnmpTrap.Stop();
 					break;
 			}
 		}
@@ -744,6 +755,7 @@ private TcpListener Proxy_listener;
 			// block if the child fills the output pipe.
 			string result = p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
+			p.Close();
 
 			// 結果をコンソールに出力する。
 			Console.WriteLine(result);
@@ -764,12 +776,22 @@ private TcpListener Proxy_listener;
 				UdpClient udpClient;
 				IPEndPoint ipEndPoint = new IPEndPoint(IPAddress.Any, 0);
 				udpClient = new UdpClient(ipEndPoint);
+				// Without an answer, Receive throws after 2000 ms, as in NtpClient.
+				udpClient.Client.ReceiveTimeout = 2000;
 				byte[] sendData = new byte[48];
 				// The 48-byte request is all zero except the first byte. 0x0B sets leap indicator
 				// 0, version 1 and mode 3, which marks the packet as a client request.
 				sendData[0] = 0x0B;
-				udpClient.Send(sendData, sendData.GetLength(0), ((string)setting.ntp_client_server_address), ((int)setting.ntp_client_server_port));
-				byte[] resv = udpClient.Receive(ref ipEndPoint);
+				byte[] resv;
+				try
+				{
+					udpClient.Send(sendData, sendData.GetLength(0), ((string)setting.ntp_client_server_address), ((int)setting.ntp_client_server_port));
+					resv = udpClient.Receive(ref ipEndPoint);
+				}
+				finally
+				{
+					udpClient.Close();
+				}
 
 				// The server's transmit timestamp sits in bytes 40 to 43 as a big-endian count of
 				// whole seconds since 1900-01-01. Only those four bytes are read, so the fraction
@@ -805,7 +827,10 @@ private TcpListener Proxy_listener;
 				// dt is built only from whole seconds, so this field is always 0.
 				st.wMiliseconds = (ushort)dt.Millisecond;
 
-				SetLocalTime(ref st);
+				if (!SetLocalTime(ref st))
+				{
+					throw new System.ComponentModel.Win32Exception();
+				}
 				EventCreate("localhost", "【成功】" + setting.ntp_client_server_address + "との同期に成功しました。(SNTP)", false);
 			}
 			catch (SystemException)
@@ -864,16 +889,21 @@ private TcpListener Proxy_listener;
 
 		/// <summary>
 		/// Target and Message are stored first, then LogWrite fires, and handlers read them back
-		/// through the properties. When finish is true, item 1 is reset through Invoke because the
-		/// web and proxy loops call this from task threads.
+		/// through the properties. The lock keeps events from other threads out until the
+		/// handlers have read them, so handlers must not wait for the UI thread. When finish is
+		/// true, item 1 is reset through Invoke because the web and proxy loops call this from
+		/// task threads.
 		/// </summary>
 		private void EventCreate(string t, string m,bool finish)
 		{
 			if (LogOutput)
 			{
-				_Target = t;
-				_Message = m;
-				onLogWrite(new EventArgs());
+				lock (logLock)
+				{
+					_Target = t;
+					_Message = m;
+					onLogWrite(new EventArgs());
+				}
 			}
 			if (finish) {
 				lvMenu.Invoke((MethodInvoker)(() =>

@@ -86,6 +86,11 @@ namespace ConvertServer.myControls
         {
             // 最新の時間を設定する
             TimeSpan differentTimeSpan = ntpData.DifferentTimeSpan;
+            // An offset of AdjustOverOffsetLength milliseconds or less leaves the clock alone.
+            if (Math.Abs(differentTimeSpan.TotalMilliseconds) <= AdjustOverOffsetLength)
+            {
+                return false;
+            }
             // SetLocalTime takes local time, hence DateTime.Now. An offset of +1.5 s sets the
             // clock 1.5 s ahead. Failure throws, so true is returned only on success.
             SetLocalTime(DateTime.Now.Add(differentTimeSpan));
