@@ -30,7 +30,6 @@ private TcpListener Proxy_listener;
 		private bool StartSNMP = false;
 		private bool StartNTP = false;
 		private bool StartNTP_Client = false;
-		private string TargetAddress = "";
 
 		/// <summary>
 		/// This is valid only inside a LogWrite handler; EventCreate sets it just before raising
@@ -546,9 +545,6 @@ private TcpListener Proxy_listener;
 				{
 					Socket socket = Proxy_listener.AcceptSocket();
 					ClientConnection connection = new ClientConnection(socket);
-					// TargetAddress holds only the most recently accepted client, so client_onGet
-					// logs under the address of the connection that raised it.
-					TargetAddress = socket.RemoteEndPoint.ToString();
 					connection.onGet += new ClientConnection.ProxyGetEventHandler(client_onGet);
 					connection.StartHandling();
 				}
