@@ -237,8 +237,8 @@ private TcpListener Proxy_listener;
 			btnSNMP.Location = new Point(0, (LOCATION_Y * 2));
 			btnNTP.Location = new Point(0, (LOCATION_Y * 3));
 			btnNTPClient.Location = new Point(0, (LOCATION_Y * 4));
-			// 37 here equals LOCATION_Y, so the list sits under all five buttons.
-			lvMenu.Location = new Point(1, 37 * 5);
+			// The list sits under all five buttons.
+			lvMenu.Location = new Point(1, LOCATION_Y * 5);
 			CheckServerStart(StartNTP_Client);
 			onModeChenged(new EventArgs());
 		}
