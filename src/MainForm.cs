@@ -24,7 +24,7 @@ namespace ConvertServer
             // for it.
             string[] addItem = new string[3];
             addItem[0] = DateTime.Now.ToString();
-            addItem[1] = sideMenu1.Target; ;
+            addItem[1] = sideMenu1.Target;
             addItem[2] = sideMenu1.Message;
             lvLogList.BeginInvoke(new MethodInvoker(delegate
             {

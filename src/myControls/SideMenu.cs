@@ -781,7 +781,7 @@ private TcpListener Proxy_listener;
 				byte[] resv;
 				try
 				{
-					udpClient.Send(sendData, sendData.GetLength(0), ((string)setting.ntp_client_server_address), ((int)setting.ntp_client_server_port));
+					udpClient.Send(sendData, sendData.GetLength(0), setting.ntp_client_server_address, setting.ntp_client_server_port);
 					resv = udpClient.Receive(ref ipEndPoint);
 				}
 				finally
@@ -810,7 +810,7 @@ private TcpListener Proxy_listener;
 				dt = dt.AddSeconds(timestamp);
 				// The NTP time is UTC. The configured zone offset in whole hours is added because
 				// SetLocalTime expects local time.
-				dt = dt.AddHours((int)setting.ntp_client_zone);
+				dt = dt.AddHours(setting.ntp_client_zone);
 
 				SystemTime st;
 				st = default(SystemTime);
