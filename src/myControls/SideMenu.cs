@@ -613,7 +613,7 @@ private TcpListener Proxy_listener;
 			// These are the WMI SnmpNotification properties for the sending agent, transport,
 			// community and trap id.
 			var agent = e.NewEvent.Properties["AgentAddress"].Value.ToString();
-			var trap = e.NewEvent.Properties["AgentTransportAddress"].Value.ToString();
+			var transport = e.NewEvent.Properties["AgentTransportAddress"].Value.ToString();
 			var protocol = e.NewEvent.Properties["AgentTransportProtocol"].Value.ToString();
 			var community = e.NewEvent.Properties["Community"].Value.ToString();
 			var id = e.NewEvent.Properties["Identification"].Value.ToString();
